@@ -31,7 +31,6 @@ namespace mgems.Events {
                         incidentDef.letterDef
                     );
                 }
-                triggered = true;
             }
         }
 
