@@ -40,8 +40,7 @@ namespace mgems.Events
                 
                 if (meteorDef != null)
                 {
-                    var whiteMatterThing = ThingMaker.MakeThing(meteorDef);
-                    SkyfallerMaker.SpawnSkyfaller(ThingDefOf.MeteoriteIncoming, whiteMatterThing, spawnLocation, map);
+                    SkyfallerMaker.SpawnSkyfaller(ThingDefOf.MeteoriteIncoming, ThingMaker.MakeThing(meteorDef), spawnLocation, map);
                 }
             }
         }
