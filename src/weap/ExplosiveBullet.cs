@@ -53,7 +53,7 @@ namespace mgems.weap
                     1,             // Pre-explosion spawn count
                     0.1f,          // Chance to start fire
                     false,         // Damage falloff
-                    (float?)null,  // Direction
+                    null,          // Direction
                     null           // Ignored things
                 );
             }
